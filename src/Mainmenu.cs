@@ -335,7 +335,7 @@ public class Mainmenu : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("Sound", 1) == 1) {
 			Soundobj.Play ();
 		}
-		Application.OpenURL ("https://play.google.com/store/apps/details?"+PackageName); 
+		Application.OpenURL ("https://play.google.com/store/apps/details?id="+PackageName); 
 	} 
 
 	public void Watchvideo()

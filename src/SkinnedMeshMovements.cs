@@ -21,8 +21,8 @@ public class SkinnedMeshMovements : MonoBehaviour {
 		direction.y = 0.0f;
 		transform.rotation = Quaternion.LookRotation(direction);
 		rigidBody.velocity = direction;
-		// Because the length equals speed, this only fires when speed is below 1.
-		if (direction.magnitude < 1.0f)
+		// Within a unit of the waypoint, another one is picked.
+		if ((waypoints[index].position - transform.position).magnitude < 1.0f)
 			NewDestination();
 	}
 
