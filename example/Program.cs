@@ -50,11 +50,11 @@ public static class Program {
 			return;
 		switch (word [0]) {
 		case "click":
-			MethodInfo method = Scripts ().Select (s => s.GetType ().GetMethod (word [1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)).FirstOrDefault (m => m != null);
-			if (method == null)
+			MonoBehaviour button = Engine.Scripts ().FirstOrDefault (s => s.GetType ().GetMethod (word [1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null);
+			if (button == null)
 				Console.WriteLine ("No button calls " + word [1]);
 			else
-				method.Invoke (Script (method.DeclaringType.Name), word.Skip (2).Select (w => (object)int.Parse (w)).ToArray ());
+				button.GetType ().GetMethod (word [1]).Invoke (button, word.Skip (2).Select (w => (object)int.Parse (w)).ToArray ());
 			break;
 		case "key":
 			Engine.Press (Enum.Parse<KeyCode> (word [1]));
@@ -68,7 +68,7 @@ public static class Program {
 			break;
 		case "set":
 			string[] part = word [1].Split ('.');
-			MonoBehaviour script = Script (part [0]);
+			MonoBehaviour script = Engine.Scripts ().First (s => s.GetType ().Name == part [0]);
 			FieldInfo field = script.GetType ().GetField (part [1]);
 			field.SetValue (script, Convert.ChangeType (word [2], field.FieldType, CultureInfo.InvariantCulture));
 			break;
@@ -95,16 +95,6 @@ public static class Program {
 			Engine.Frame (FrameTime);
 	}
 
-	static MonoBehaviour[] Scripts ()
-	{
-		return Engine.Objects ().SelectMany (o => o.GetComponents<MonoBehaviour> ()).ToArray ();
-	}
-
-	static MonoBehaviour Script (string name)
-	{
-		return Scripts ().First (s => s.GetType ().Name == name);
-	}
-
 	static void Show ()
 	{
 		foreach (GameObject obj in Engine.Objects ()) {
@@ -116,8 +106,9 @@ public static class Program {
 				line += " rotation " + t.rotation.eulerAngles;
 			if ((t.localScale - Vector3.one).magnitude > 0.001f)
 				line += " scale " + t.localScale;
-			if (obj.GetComponent<Text> () != null)
-				line += " \"" + obj.GetComponent<Text> ().text + "\"";
+			Text text = obj.GetComponent<Text> ();
+			if (text != null)
+				line += " \"" + text.text + "\"";
 			Console.WriteLine (line);
 		}
 	}

@@ -212,22 +212,24 @@ namespace UnityEngine {
 		public static void EndHorizontal () { }
 	}
 
-	// Kept in a file, PLAYERPREFS names it, so that progress stays between runs as on a device.
+	// Kept in a file, PLAYERPREFS names it, so that progress stays between runs as on a device; read
+	// once, written on each change.
 	public static class PlayerPrefs {
 		static string path = Environment.GetEnvironmentVariable ("PLAYERPREFS") ?? "PlayerPrefs.txt";
+		static Dictionary<string, int> prefs = File.Exists (path) ? File.ReadAllLines (path).Select (l => l.Split ('=')).ToDictionary (p => p [0], p => int.Parse (p [1])) : new Dictionary<string, int> ();
 
-		static Dictionary<string, int> Load ()
-		{
-			return File.Exists (path) ? File.ReadAllLines (path).Select (l => l.Split ('=')).ToDictionary (p => p [0], p => int.Parse (p [1])) : new Dictionary<string, int> ();
-		}
-
-		public static int GetInt (string key, int defaultValue = 0) { return Load ().GetValueOrDefault (key, defaultValue); }
+		public static int GetInt (string key, int defaultValue = 0) { return prefs.GetValueOrDefault (key, defaultValue); }
 
 		public static void SetInt (string key, int value)
 		{
-			Dictionary<string, int> prefs = Load ();
 			prefs [key] = value;
 			File.WriteAllLines (path, prefs.Select (p => p.Key + "=" + p.Value));
+		}
+
+		public static void DeleteAll ()
+		{
+			prefs.Clear ();
+			File.Delete (path);
 		}
 	}
 
@@ -255,7 +257,7 @@ namespace UnityEngine {
 				Add (child.gameObject, objects);
 		}
 
-		static IEnumerable<MonoBehaviour> Scripts ()
+		public static IEnumerable<MonoBehaviour> Scripts ()
 		{
 			return Objects ().SelectMany (o => o.GetComponents<MonoBehaviour> ()).Where (s => s.enabled);
 		}

@@ -12,7 +12,7 @@ public abstract class Scene {
 
 	protected Scene ()
 	{
-		File.Delete ("PlayerPrefs.txt");
+		PlayerPrefs.DeleteAll ();
 		Time.timeScale = 1;
 		Engine.running = true;
 		Console.SetOut (output);
