@@ -32,6 +32,7 @@ public class GameController : MonoBehaviour {
 	int tutvalue;
 
 	bool videocheck;
+	bool completecheck;
 	public bool Tutorialreach;
 
 	public static GameController _instance;
@@ -111,11 +112,12 @@ public class GameController : MonoBehaviour {
 			Failbool = false; 
 		} 		
 
-		// Stays true on every later frame, so Complete keeps being invoked until the level is
-		// left.
+		// Stays true on every later frame, so completecheck lets Complete be invoked only once.
 		if (Totalenemies [Levelno] <= Enemycount) { 
 			Controls.SetActive (false); 
-			Invoke ("Complete", 2f); 		
+			if (!completecheck)
+				Invoke ("Complete", 2f); 		
+			completecheck = true;
 
 		} 
 

@@ -80,6 +80,8 @@ public class GameTests : Scene {
 		Assert.Equal ("500", Text ("TotalScore"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("Levelunlocked"));
 		Assert.Contains ("Interstitial", Printed ());
+		Do ("wait 1", "click Next");
+		Assert.Equal (500, PlayerPrefs.GetInt ("Score"));
 	}
 
 	[Fact]
